@@ -339,30 +339,30 @@ internal sealed class _SmallBasicProgram
 			c = Text.GetIndexOf(Text.GetSubTextToEnd(choices, p), ",");
 			if (Primitive.ConvertToBoolean(c == 0))
 			{
-				c = (Primitive)(len + 1);
+				c = len + 1;
 			}
 			else
 			{
-				c = (Primitive)((Primitive)(c + p) - 1);
+				c = c + p - 1;
 			}
-			i = (Primitive)(i + 1);
-			choice = Primitive.SetArrayValue(Text.GetSubText(choices, p, (Primitive)(c - p)), choice, i);
-			p = (Primitive)(c + 1);
+			i = i + 1;
+			choice = Primitive.SetArrayValue(Text.GetSubText(choices, p, c - p), choice, i);
+			p = c + 1;
 		}
 		n = i;
 		i = 1;
 		while (Primitive.ConvertToBoolean(i <= n))
 		{
 			TextWindow.Write(Primitive.GetArrayValue(choice, i));
-			if (Primitive.ConvertToBoolean(i < (Primitive)(n - 1)))
+			if (Primitive.ConvertToBoolean(i < n - 1))
 			{
 				TextWindow.Write(" ");
 			}
-			else if (Primitive.ConvertToBoolean(i == (Primitive)(n - 1)))
+			else if (Primitive.ConvertToBoolean(i == n - 1))
 			{
 				TextWindow.Write(" or ");
 			}
-			i = (Primitive)(i + 1);
+			i = i + 1;
 		}
 		TextWindow.WriteLine("");
 		a = TextWindow.Read();
@@ -370,7 +370,7 @@ internal sealed class _SmallBasicProgram
 		id = n;
 		while (Primitive.ConvertToBoolean(Primitive.op_And(Primitive.GetArrayValue(choice, id) != u, 0 < id)))
 		{
-			id = (Primitive)(id - 1);
+			id = id - 1;
 		}
 	}
 }
